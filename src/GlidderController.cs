@@ -67,7 +67,7 @@ public class GlidderController : MonoBehaviour {
 
 	#region PRIVATE_VARS
 
-	private bool _jumped = true;
+	private bool _jumped;
 
 	#endregion
 
