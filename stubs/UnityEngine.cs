@@ -290,7 +290,7 @@ public static class FrameLoop {
 		}
 		if (Time.timeScale > 0) {
 			Each ("FixedUpdate");
-			foreach (GameObject active in _objects.Where (found => found.activeInHierarchy).ToArray ()) {
+			foreach (GameObject active in Active ()) {
 				active.GetComponent<Rigidbody> ()?.Integrate ();
 			}
 		}
@@ -328,7 +328,12 @@ public static class FrameLoop {
 
 	static MonoBehaviour[] Scripts ()
 	{
-		return _objects.Where (found => found.activeInHierarchy).SelectMany (found => found.GetComponents<MonoBehaviour> ()).ToArray ();
+		return Active ().SelectMany (found => found.GetComponents<MonoBehaviour> ()).ToArray ();
+	}
+
+	static GameObject[] Active ()
+	{
+		return _objects.Where (found => found.activeInHierarchy).ToArray ();
 	}
 
 	static void Each (string methodName, bool animated = false, object value = null)
