@@ -29,7 +29,7 @@ public class CameraFollow : MonoBehaviour {
 		}
 
 		// Only height and yaw are smoothed; the horizontal position follows the target each frame.
-		float wantedHeight = _playerTarget.position.y;
+		float wantedHeight = _playerTarget.position.y + _cameraHeight;
 
 		float wantedRotationAngle = _playerTarget.eulerAngles.y;
 
@@ -39,7 +39,7 @@ public class CameraFollow : MonoBehaviour {
 
 
 
-		float currentforSmoothing = Mathf.Lerp (currentRotationAngle, wantedRotationAngle, Time.deltaTime * _rotationSmoothing);
+		float currentforSmoothing = Mathf.LerpAngle (currentRotationAngle, wantedRotationAngle, Time.deltaTime * _rotationSmoothing);
 
 		float heightForSmoothing = Mathf.Lerp (currentHeight, wantedHeight, Time.deltaTime * _heightSmoothing);
 
@@ -48,9 +48,7 @@ public class CameraFollow : MonoBehaviour {
 		transform.position = _playerTarget.position;
 
 
-		// The offset uses the camera's own forward already set on this frame, so rotation feeds
-		// back into position.
-		transform.position -= currentRotation * transform.forward * _cameraDistance;
+		transform.position -= currentRotation * Vector3.forward * _cameraDistance;
 
 		// Overwrites y with the smoothed height after the distance offset has been applied.
 		transform.position = new Vector3 (transform.position.x, heightForSmoothing, transform.position.z);

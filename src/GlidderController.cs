@@ -144,9 +144,9 @@ public class GlidderController : MonoBehaviour {
 
 			// Forward Controler
 			if (this.transform.localEulerAngles.z >= 0) {
-				// localEulerAngles are reported in 0..360, so the z check always passes and pitch
-				// input stops once x passes 90.
-				if(this.transform.localEulerAngles.x<=90)
+				// localEulerAngles are reported in 0..360, so the z check always passes; x is read
+				// signed, so pitch input stops once x passes 90 and a slight pitch up stays steerable.
+				if(Mathf.DeltaAngle (0, this.transform.localEulerAngles.x)<=90)
 				{
 					this.gameObject.transform.Rotate (CrossPlatformInputManager.GetAxis ("Vertical-Axis") * Time.deltaTime * _smoothingFactor, 0, 0);
 				}

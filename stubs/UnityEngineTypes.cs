@@ -20,6 +20,8 @@ public struct Vector3 {
 
 	public static Vector3 down => new Vector3 (0, -1, 0);
 
+	public static Vector3 forward => new Vector3 (0, 0, 1);
+
 	public static Vector3 operator + (Vector3 a, Vector3 b) => new Vector3 (a.x + b.x, a.y + b.y, a.z + b.z);
 
 	public static Vector3 operator - (Vector3 a, Vector3 b) => a + b * -1;
@@ -95,6 +97,10 @@ public static class Mathf {
 	public static float Clamp (float value, float min, float max) => Math.Min (Math.Max (value, min), max);
 
 	public static float Lerp (float a, float b, float t) => a + (b - a) * Clamp (t, 0, 1);
+
+	public static float DeltaAngle (float current, float target) => ((target - current) % 360 + 540) % 360 - 180;
+
+	public static float LerpAngle (float a, float b, float t) => a + DeltaAngle (a, b) * Clamp (t, 0, 1);
 }
 
 public static class Time {

@@ -241,6 +241,11 @@ public class GameTests {
 		Assert.Equal (0, glider.transform.eulerAngles.x);
 		FrameLoop.Step ();
 		Assert.True (glider.transform.eulerAngles.x > 0);
+		CrossPlatformInputManager.SetAxis ("Vertical-Axis", -1);
+		FrameLoop.Run (0.1f);
+		CrossPlatformInputManager.SetAxis ("Vertical-Axis", 1);
+		FrameLoop.Step ();
+		Assert.Equal (359.4f, glider.transform.eulerAngles.x, 3);
 	}
 
 	[Fact]
@@ -323,6 +328,12 @@ public class GameTests {
 		Vector3 ahead = camera.position + camera.forward * MathF.Sqrt (MathF.Pow (10 - camera.position.y, 2) + 100);
 		Assert.Equal (10, ahead.y, 3);
 		Assert.Equal (0, ahead.z, 3);
+		follow._playerTarget.eulerAngles = new Vector3 (0, 350, 0);
+		FrameLoop.Step ();
+		Assert.Equal (359.6f, camera.eulerAngles.y, 3);
+		FrameLoop.Run (5);
+		Assert.Equal (1.736f, camera.position.x, 2);
+		Assert.Equal (-9.848f, camera.position.z, 2);
 		string stayed = camera.position.ToString ();
 		follow._playerTarget = null;
 		FrameLoop.Step ();
