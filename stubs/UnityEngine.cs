@@ -220,7 +220,7 @@ public class Transform : Component {
 
 	public Vector3 localEulerAngles { get => eulerAngles; set => eulerAngles = value; }
 
-	public Vector3 forward => rotation * new Vector3 (0, 0, 1);
+	public Vector3 forward => rotation * Vector3.forward;
 
 	public Vector3 up => rotation * new Vector3 (0, 1, 0);
 	#endregion
