@@ -100,7 +100,7 @@ public static class Mathf {
 
 	public static float DeltaAngle (float current, float target) => ((target - current) % 360 + 540) % 360 - 180;
 
-	public static float LerpAngle (float a, float b, float t) => a + DeltaAngle (a, b) * Clamp (t, 0, 1);
+	public static float LerpAngle (float a, float b, float t) => Lerp (a, a + DeltaAngle (a, b), t);
 }
 
 public static class Time {
